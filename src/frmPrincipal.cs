@@ -171,47 +171,47 @@ namespace IOPU
         private void btnFm_Click(object sender, EventArgs e)
         {
             var config = configuraciones["Fm"];
-            var frm = new frmCuestionarioX(config);
-            frm.ShowDialog();
+            using (var frm = new frmCuestionarioX(config))
+                frm.ShowDialog();
             RevisarCuestionario();
         }
 
         private void btnH_Click(object sender, EventArgs e)
         {
             var config = configuraciones["H"];
-            var frm = new frmCuestionarioX(config);
-            frm.ShowDialog();
+            using (var frm = new frmCuestionarioX(config))
+                frm.ShowDialog();
             RevisarCuestionario();
         }
         private void btnB_Click(object sender, EventArgs e)
         {
             var config = configuraciones["B"];
-            var frm = new frmCuestionarioX(config);
-            frm.ShowDialog();
+            using (var frm = new frmCuestionarioX(config))
+                frm.ShowDialog();
             RevisarCuestionario();
         }
 
         private void btnQ_Click(object sender, EventArgs e)
         {
             var config = configuraciones["Q"];
-            var frm = new frmCuestionarioX(config);
-            frm.ShowDialog();
+            using (var frm = new frmCuestionarioX(config))
+                frm.ShowDialog();
             RevisarCuestionario();
         }
 
         private void btnS_Click(object sender, EventArgs e)
         {
             var config = configuraciones["S"];
-            var frm = new frmCuestionarioX(config);
-            frm.ShowDialog();
+            using (var frm = new frmCuestionarioX(config))
+                frm.ShowDialog();
             RevisarCuestionario();
         }
 
         private void btnA_Click(object sender, EventArgs e)
         {
             var config = configuraciones["A"];
-            var frm = new frmCuestionarioX(config);
-            frm.ShowDialog();
+            using (var frm = new frmCuestionarioX(config))
+                frm.ShowDialog();
             RevisarCuestionario();
         }
 
