@@ -85,7 +85,7 @@ namespace IOPU
             };
         }
 
-        private void launcherIOPU_Load(object sender, EventArgs e)
+        private void frmPrincipal_Load(object sender, EventArgs e)
         {
             var version = Assembly.GetExecutingAssembly().GetName().Version;
             this.Text += "(" + version.ToString() + ") - " + Globales.NombreUsuario;
@@ -474,7 +474,7 @@ namespace IOPU
             this.Name = "frmPrincipal";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Inventarios de Preferencias Universitarias";
-            this.Load += new System.EventHandler(this.launcherIOPU_Load);
+            this.Load += new System.EventHandler(this.frmPrincipal_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pbB)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbFm)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbQ)).EndInit();
