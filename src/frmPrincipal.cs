@@ -142,7 +142,7 @@ namespace IOPU
             var cuestionarios = new[] { "Fm", "B", "Q", "A", "S", "H" };
             // Parallel to cuestionarios: position i of each array must refer to the same area.
             var pictureBoxes = new[] { pbFm, pbB, pbQ, pbA, pbS, pbH };
-            string representadorRespaldo = "Este cuestionario tiene alguna respaldo.";
+            string avisoRespaldo = "Este cuestionario tiene alguna respaldo.";
 
             var cuestionariosContestados = ObtenerCuestionariosContestados();
 
@@ -154,7 +154,7 @@ namespace IOPU
                 if (cuestionariosContestados.Contains(cuestionario))
                 {
                     pictureBox.Visible = true;
-                    toolTip1.SetToolTip(pictureBox, representadorRespaldo);
+                    toolTip1.SetToolTip(pictureBox, avisoRespaldo);
                 }
                 else
                 {
