@@ -42,7 +42,7 @@ namespace IOPU
         public static (string Codigo, string Texto)[][] LeerPreguntas(CuestionarioConfig config, string ruta)
         {
             var codigos = Categoria.ObtenerPorCategoriaPrincipal(config.prefijoRespaldo)
-                .Select(c => c.CodigoSubcategoria).OrderBy(c => c, StringComparer.Ordinal);
+                .Select(c => c.CodigoSubcategoria).OrderBy(c => c, StringComparer.Ordinal).ToList();
             var lineas = File.ReadAllLines(ruta).Where(l => l.Trim() != "").ToArray();
             if (lineas.Length != config.TotalGrupos * config.PrioridadMaxima)
                 throw new InvalidDataException($"{Path.GetFileName(ruta)} tiene {lineas.Length} afirmaciones; se esperaban {config.TotalGrupos * config.PrioridadMaxima}.");
